@@ -5,6 +5,7 @@ using Csla.Validation;
 using Csla.Data;
 using System.Data.SqlServerCe;
 using QuateRio.Mobile.Core;
+using MobileRules = QuateRio.Mobile.Core.MobileRules;
 
 namespace QuateRio.Mobile.Supports.Business
 {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlServerCe;
 using QuateRio.Mobile.Core;
+using MobileRules = QuateRio.Mobile.Core.MobileRules;
 using Csla;
 using Csla.Data;
 using Csla.Validation;
