@@ -35,11 +35,12 @@ namespace System.Data.SqlServerCe
     }
 
     /// <summary>
-    /// SQLite's reader, whose column lookup by name ignores case as SQL Server Compact's does.
+    /// Reads SQLite's rows; SQLite's column lookup by name ignores case as SQL Server Compact's
+    /// does.
     /// </summary>
-    public DbDataReader ExecuteReader()
+    public SqlCeDataReader ExecuteReader()
     {
-      return Prepare().ExecuteReader();
+      return new SqlCeDataReader(Prepare().ExecuteReader());
     }
 
     public int ExecuteNonQuery()
