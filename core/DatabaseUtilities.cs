@@ -66,16 +66,8 @@ namespace QuateRio.Mobile.Core
     /// </summary>
     public static string GetIdFromOid(string table, int oid)
     {
-      string sql = "SELECT _ID FROM [" + table + "] WHERE [" + table + "Oid] = @oid";
-      using (SqlCeCommand command = new SqlCeCommand(sql, DbaseConnManager.GetConnection()))
-      {
-        command.Parameters.AddWithValue("@oid", oid);
-        using (SafeDataReader dr = new SafeDataReader(command.ExecuteReader()))
-        {
-          if (dr.Read()) return dr.GetString("_ID");
-          return string.Empty;
-        }
-      }
+      object id = FirstValue("SELECT _ID FROM [" + table + "] WHERE [" + table + "Oid] = @value", oid);
+      return id == null || id is DBNull ? string.Empty : id.ToString();
     }
 
     /// <summary>
@@ -104,19 +96,12 @@ namespace QuateRio.Mobile.Core
       foreach (string table in new string[] { table1, table2 })
       {
         if (!DoesTableExist(table)) continue;
-        string sql = "SELECT [" + oidColumn + "] FROM [" + table + "] WHERE [" + idColumn + "] = @id";
-        using (SqlCeCommand command = new SqlCeCommand(sql, DbaseConnManager.GetConnection()))
+        object found = FirstValue("SELECT [" + oidColumn + "] FROM [" + table + "] WHERE [" + idColumn + "] = @value", id);
+        if (found != null)
         {
-          command.Parameters.AddWithValue("@id", id);
-          using (SafeDataReader dr = new SafeDataReader(command.ExecuteReader()))
-          {
-            if (dr.Read())
-            {
-              tableName = table;
-              oid = dr.GetInt32(0);
-              return true;
-            }
-          }
+          tableName = table;
+          oid = found is DBNull ? 0 : Convert.ToInt32(found, CultureInfo.InvariantCulture);
+          return true;
         }
       }
       return false;
@@ -124,13 +109,21 @@ namespace QuateRio.Mobile.Core
 
     internal static int Count(string sql, object value)
     {
+      return Convert.ToInt32(FirstValue(sql, value), CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The first column of the first row that the query gives for its one parameter @value; null
+    /// when it gives no row.
+    /// </summary>
+    private static object FirstValue(string sql, object value)
+    {
       using (SqlCeCommand command = new SqlCeCommand(sql, DbaseConnManager.GetConnection()))
       {
         command.Parameters.AddWithValue("@value", value);
         using (SafeDataReader dr = new SafeDataReader(command.ExecuteReader()))
         {
-          dr.Read();
-          return dr.GetInt32(0);
+          return dr.Read() ? dr.GetValue(0) : null;
         }
       }
     }
