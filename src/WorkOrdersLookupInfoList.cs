@@ -27,10 +27,7 @@ namespace QuateRio.Mobile.Supports.Business
             string value = (string)Utilities.CallByName(target, e.PropertyName, CallType.Get);
             if (string.IsNullOrEmpty(value)) return true;
 
-            foreach (WorkOrdersLookupInfo item in GetList())
-            {
-                if (item.ID.CompareTo(value) == 0) return true;
-            }
+            if (DatabaseUtilities.Exists("_cgWorkOrders", value)) return true;
 
             e.Description = e.PropertyName + " does not exist.";
             return false;
