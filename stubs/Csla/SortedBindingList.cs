@@ -36,9 +36,8 @@ namespace Csla
       IEnumerable<T> sorted = direction == ListSortDirection.Ascending
         ? source.OrderBy(key, comparer)
         : source.OrderByDescending(key, comparer);
-      List<T> items = sorted.ToList();
       Items.Clear();
-      foreach (T item in items)
+      foreach (T item in sorted)
         Items.Add(item);
     }
   }
