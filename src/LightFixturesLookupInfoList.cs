@@ -38,7 +38,9 @@ namespace QuateRio.Mobile.Supports.Business
             // Null and empty both pass, unlike the Length checks in the simple lookups.
             if (string.IsNullOrEmpty(value)) return true;
 
-            if (DatabaseUtilities.Exists("_cgLightFixtures", value)) return true;
+            // Both tables are searched, as in Fetch, and the shared one only when present.
+            if (DatabaseUtilities.Exists("_cgLightFixturesLookup", value) ||
+                (DatabaseUtilities.DoesTableExist("_cgLightFixtures") && DatabaseUtilities.Exists("_cgLightFixtures", value))) return true;
 
             e.Description = e.PropertyName + " does not exist.";
             return false;
