@@ -61,8 +61,10 @@ namespace QuateRio.Mobile.Supports.Business
         {
             if (list == null)
             {
-                list = new ActivitiesInfoList();
-                list.Fetch();
+                // Cached only once loaded, so a failed load is tried again by the next call.
+                ActivitiesInfoList loaded = new ActivitiesInfoList();
+                loaded.Fetch();
+                list = loaded;
             }
             return list;
         }

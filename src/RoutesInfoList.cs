@@ -120,8 +120,10 @@ namespace QuateRio.Mobile.Supports.Business
         {
             if (list == null)
             {
-                list = new RoutesInfoList();
-                list.Fetch();
+                // Cached only once loaded, so a failed load is tried again by the next call.
+                RoutesInfoList loaded = new RoutesInfoList();
+                loaded.Fetch();
+                list = loaded;
             }
             return list;
         }

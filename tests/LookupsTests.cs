@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Data.Common;
 using System.Linq;
 using Csla.Validation;
 using QuateRio.Mobile.Core;
@@ -34,6 +35,11 @@ namespace QuateRio.Mobile.Supports.Business.Tests
       TestDatabase.Execute("INSERT INTO _cgActivities VALUES (4, 'Lamp Wash', 1)");
       ActivitiesInfoList.ClearList();
       Assert.Equal(1, ActivitiesInfoList.GetList().GetNumberOfMatchesToFilter("Lamp"));
+
+      TestDatabase.Execute("ALTER TABLE _cgActivities RENAME TO _cgActivitiesAway");
+      try { Assert.ThrowsAny<DbException>(() => ActivitiesInfoList.ClearList()); }
+      finally { TestDatabase.Execute("ALTER TABLE _cgActivitiesAway RENAME TO _cgActivities"); }
+      Assert.Equal(3, ActivitiesInfoList.GetList().Count);
     }
 
     [Fact]
@@ -56,6 +62,12 @@ namespace QuateRio.Mobile.Supports.Business.Tests
       target.Notes = "OAK ST";
       Assert.False(RoutesInfoList.Exists(target, args));
       Assert.Equal("Notes does not exist.", args.Description);
+
+      TestDatabase.Execute("ALTER TABLE _cgRoutes RENAME TO _cgRoutesAway");
+      try { Assert.ThrowsAny<DbException>(() => RoutesInfoList.ClearList()); }
+      finally { TestDatabase.Execute("ALTER TABLE _cgRoutesAway RENAME TO _cgRoutes"); }
+      target.Notes = "ELM ST";
+      Assert.True(RoutesInfoList.Exists(target, args));
     }
 
     [Fact]
@@ -72,11 +84,20 @@ namespace QuateRio.Mobile.Supports.Business.Tests
       Assert.True(list.AutoComplete(ref typed));
       Assert.Equal("F-1", typed);
 
+      SupportsEvents target = SupportsEvents.NewSupportsEvents(1);
+      RuleArgs args = new RuleArgs("FixtureID");
+      target.FixtureID = "F-2";
+      Assert.True(LightFixturesLookupInfoList.Exists(target, args));
+      target.FixtureID = "F-9";
+      Assert.False(LightFixturesLookupInfoList.Exists(target, args));
+
       TestDatabase.Execute("ALTER TABLE _cgLightFixtures RENAME TO _cgLightFixturesAway");
       try
       {
         Assert.Equal(new[] { "F-2" }, LightFixturesLookupInfoList.GetList().Select(info => info.ID));
         Assert.Equal(1, LightFixturesLookupInfoList.GetOidFromID("F-2"));
+        target.FixtureID = "F-2";
+        Assert.True(LightFixturesLookupInfoList.Exists(target, args));
       }
       finally
       {
