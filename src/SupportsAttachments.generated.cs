@@ -47,9 +47,9 @@ namespace QuateRio.Mobile.Supports.Business
 			set
 			{
 				if (value == null) value = string.Empty;
-				// The stored full path is compared with the bare name, so this branch runs
-				// whenever a value not already holding the directory prefix is assigned.
-				if (attachment != value)
+				// The bare name is compared, so assigning back the name that the getter gives
+				// changes nothing.
+				if (Attachment != value)
 				{
 					attachment = Settings.GetSetting("SupportsAttachmentsDir") + "\\"  + value;
 					PropertyHasChanged("Attachment");
@@ -139,26 +139,25 @@ namespace QuateRio.Mobile.Supports.Business
 			return oid;
 		}
 
+		// One generator for every new attachment, so two made within one clock tick differ.
+		private static Random rnd = new Random();
+
 		public static SupportsAttachments NewSupportsAttachments(int parentOid)
 		{
 			SupportsAttachments obj = new SupportsAttachments();
 
-			// The seed is the low 32 bits of the current ticks, so two objects made within the
-			// same clock tick draw the same oid.
-			Random rnd = new Random((int)System.DateTime.Now.Ticks);
-			
 			//Avoid nested records sync problems in the MobileID field by using random numbers
 			obj.oid = rnd.Next(900000000);
 			
 			obj.parentOid = parentOid;
 			// The string is built with the same format as FormatString, so Text round-trips.
 			obj.fileDateTime.Text = System.DateTime.Now.ToString("MM'/'dd'/'yy hh:mm tt");
-			// The file name is the parent record's id plus a 24-hour stamp, for example
-			// "<id>-030724-140512.jpg"; two new attachments for one parent within a second share a
-			// name.
+			// The file name is the parent record's id plus a 24-hour stamp and the oid, for example
+			// "<id>-030724-140512-<oid>.jpg", so two new attachments for one parent within a second
+			// differ.
 			obj.attachment = Settings.GetSetting("SupportsAttachmentsDir") + "\\" + 
 											 DatabaseUtilities.GetIdFromOid("_cgSupports", parentOid) +
-											 System.DateTime.Now.ToString("-MMddyy-HHmmss")  + ".jpg";
+											 System.DateTime.Now.ToString("-MMddyy-HHmmss") + "-" + obj.oid + ".jpg";
 			obj.OnNew();
 
 			return obj;

@@ -260,22 +260,24 @@ namespace QuateRio.Mobile.Supports.Business
 
     #region factory methods
 
+    private static Random random = new Random();
+
     public static SupportsEvents NewSupportsEvents(int parentOid)
     {
       SupportsEvents SupportsEvents = new SupportsEvents();
-      // The key is a random number below 900000000 seeded from the clock; nothing here checks it
-      // against existing rows, so a duplicate key is possible.
-      SupportsEvents.oid = new Random((int)DateTime.Now.Ticks).Next(900000000);
+      // The key is a random number below 900000000 from one generator for every new event;
+      // nothing here checks it against existing rows, so a duplicate key is possible.
+      SupportsEvents.oid = random.Next(900000000);
       SupportsEvents.parentOid = parentOid;
       // Assigned to the field so no change event fires before construction is finished;
       // CompletedPropChanged below then fills in today's end date.
       SupportsEvents.completed = true;
       SupportsEvents.whenStarted.Text = DateTime.Now.ToString("MM'/'dd'/'yy");
       // The device ID is only a fallback: the Who setter below replaces it with the NewEventWho
-      // setting, which the setter turns into an empty string if null.
+      // setting when that is configured.
       SupportsEvents.who = DeviceID.GetDeviceID();
       SupportsEvents.Activity = Settings.GetSetting("NewEventActivity");
-      SupportsEvents.Who = Settings.GetSetting("NewEventWho");
+      SupportsEvents.Who = Settings.GetSetting("NewEventWho") ?? SupportsEvents.who;
       // Called directly because setting the field above raised no PropertyChanged event.
       SupportsEvents.CompletedPropChanged();
       SupportsEvents.OnNew();

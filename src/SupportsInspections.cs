@@ -139,6 +139,8 @@ namespace QuateRio.Mobile.Supports.Business
     #endregion
 
     #region Factory Methods
+    private static Random randNum = new Random();
+
     /// <summary>
     /// Factory method. Creates a new <see cref="SupportsInspections"/> object.
     /// </summary>
@@ -147,7 +149,6 @@ namespace QuateRio.Mobile.Supports.Business
     public static SupportsInspections NewSupportsInspections(int parentOid)
     {
       SupportsInspections obj = new SupportsInspections();
-      Random randNum = new Random((int)DateTime.Now.Ticks);
       obj.oid = randNum.Next(900000000);
       obj.parentOid = parentOid;
       obj.date.Text = System.DateTime.Now.ToString("MM'/'dd'/'yy");

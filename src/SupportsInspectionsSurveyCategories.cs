@@ -159,16 +159,15 @@ namespace QuateRio.Mobile.Supports.Business
 
 		#region Factory Methods
 
+        private static Random random = new Random();
+
         /// <summary>
-        /// The oid is a random number below 900000000, seeded from the clock, and it is not checked
-        /// against existing rows.
+        /// The oid is a random number below 900000000, drawn from one generator for every new
+        /// entry, and it is not checked against existing rows.
         /// </summary>
         public static SupportsInspectionsSurveyCategories NewSupportsInspectionsSurveyCategories(int parentOid)
         {
             SupportsInspectionsSurveyCategories newObj = new SupportsInspectionsSurveyCategories();
-            // Casting Ticks to int keeps only the low 32 bits, which can be negative. Random
-            // accepts any int seed.
-            Random random = new Random((int)DateTime.Now.Ticks);
             newObj.oid = random.Next(900000000);
             newObj.parentOid = parentOid;
             newObj.OnNew();

@@ -28,7 +28,7 @@ namespace QuateRio.Mobile.Supports.Business.Tests
     public void NewAttachmentIsNamedAfterItsSupportAndSavedReadAndDeleted()
     {
       SupportsAttachments created = SupportsAttachments.NewSupportsAttachments(1);
-      Assert.Matches(@"^S-1-\d{6}-\d{6}\.jpg$", created.Attachment);
+      Assert.Matches(@"^S-1-\d{6}-\d{6}-" + created.Oid + @"\.jpg$", created.Attachment);
       string name = created.Attachment;
       int oid = created.Save().Oid;
       Assert.Equal(@"\Storage Card\Photos\" + name, StoredAttachment(oid));
