@@ -38,9 +38,11 @@ namespace QuateRio.Mobile.Supports.Business
             // Null and empty both pass, unlike the Length checks in the simple lookups.
             if (string.IsNullOrEmpty(value)) return true;
 
-            // Both tables are searched, as in Fetch, and the shared one only when present.
-            if (DatabaseUtilities.Exists("_cgLightFixturesLookup", value) ||
-                (DatabaseUtilities.DoesTableExist("_cgLightFixtures") && DatabaseUtilities.Exists("_cgLightFixtures", value))) return true;
+            // The same search as GetOidFromID: both tables, skipping one that is absent.
+            string actualTableName = string.Empty;
+            int tableOid = 0;
+            if (DatabaseUtilities.GetTableNameAndOidFromId("_cgLightFixtures",
+                "_cgLightFixturesLookup", "_ID", value, "_cgLightFixturesOid", ref actualTableName, ref tableOid)) return true;
 
             e.Description = e.PropertyName + " does not exist.";
             return false;
