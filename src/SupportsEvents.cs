@@ -49,7 +49,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(activity == value))
+        if (activity != value)
         {
           activity = value;
           PropertyHasChanged("Activity");
@@ -62,7 +62,7 @@ namespace QuateRio.Mobile.Supports.Business
       get { return completed; }
       set
       {
-        if (!(completed == value))
+        if (completed != value)
         {
           completed = value;
           PropertyHasChanged("Completed");
@@ -78,7 +78,7 @@ namespace QuateRio.Mobile.Supports.Business
         if (value == null) value = string.Empty;
         // Compares the SmartDate with the incoming text, so setting the same text again raises no
         // change and does not re-run the Completed/WhenEnded coupling.
-        if (!(whenEnded == value))
+        if (whenEnded != value)
         {
           // Setting Text reparses the value; an empty string leaves the date empty, which
           // ValidateDates treats as "no end date".
@@ -94,7 +94,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(whenStarted == value))
+        if (whenStarted != value)
         {
           whenStarted.Text = value;
           PropertyHasChanged("WhenStarted");
@@ -108,7 +108,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(who == value))
+        if (who != value)
         {
           who = value;
           PropertyHasChanged("Who");
@@ -122,7 +122,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(workOrder == value))
+        if (workOrder != value)
         {
           workOrder = value;
           PropertyHasChanged("WorkOrder");
@@ -136,7 +136,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(why == value))
+        if (why != value)
         {
           why = value;
           PropertyHasChanged("Why");
@@ -150,7 +150,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(notes == value))
+        if (notes != value)
         {
           notes = value;
           PropertyHasChanged("Notes");
@@ -164,7 +164,7 @@ namespace QuateRio.Mobile.Supports.Business
       set
       {
         if (value == null) value = string.Empty;
-        if (!(fixtureID == value))
+        if (fixtureID != value)
         {
           fixtureID = value;
           PropertyHasChanged("FixtureID");
@@ -264,39 +264,39 @@ namespace QuateRio.Mobile.Supports.Business
 
     public static SupportsEvents NewSupportsEvents(int parentOid)
     {
-      SupportsEvents SupportsEvents = new SupportsEvents();
+      SupportsEvents supportsEvents = new SupportsEvents();
       // The key is a random number below 900000000 from one generator for every new event;
       // nothing here checks it against existing rows, so a duplicate key is possible.
-      SupportsEvents.oid = random.Next(900000000);
-      SupportsEvents.parentOid = parentOid;
+      supportsEvents.oid = random.Next(900000000);
+      supportsEvents.parentOid = parentOid;
       // Assigned to the field so no change event fires before construction is finished;
       // CompletedPropChanged below then fills in today's end date.
-      SupportsEvents.completed = true;
-      SupportsEvents.whenStarted.Text = DateTime.Now.ToString("MM'/'dd'/'yy");
+      supportsEvents.completed = true;
+      supportsEvents.whenStarted.Text = DateTime.Now.ToString("MM'/'dd'/'yy");
       // The device ID is only a fallback: the Who setter below replaces it with the NewEventWho
       // setting when that is configured.
-      SupportsEvents.who = DeviceID.GetDeviceID();
-      SupportsEvents.Activity = Settings.GetSetting("NewEventActivity");
-      SupportsEvents.Who = Settings.GetSetting("NewEventWho") ?? SupportsEvents.who;
+      supportsEvents.who = DeviceID.GetDeviceID();
+      supportsEvents.Activity = Settings.GetSetting("NewEventActivity");
+      supportsEvents.Who = Settings.GetSetting("NewEventWho") ?? supportsEvents.who;
       // Called directly because setting the field above raised no PropertyChanged event.
-      SupportsEvents.CompletedPropChanged();
-      SupportsEvents.OnNew();
-      return SupportsEvents;
+      supportsEvents.CompletedPropChanged();
+      supportsEvents.OnNew();
+      return supportsEvents;
     }
 
     public static SupportsEvents GetSupportsEvents(int oid)
     {
-      SupportsEvents SupportsEvents = new SupportsEvents();
+      SupportsEvents supportsEvents = new SupportsEvents();
       try
       {
         // Fetches straight from the local database instead of going through the CSLA data portal.
-        SupportsEvents.DataPortal_Fetch(new Criteria(oid));
+        supportsEvents.DataPortal_Fetch(new Criteria(oid));
       }
       catch (Exception ex)
       {
         throw new MobileException("A database error occured while getting record", ex);
       }
-      return SupportsEvents;
+      return supportsEvents;
     }
 
     public static void DeleteSupportsEvents(int oid)

@@ -50,7 +50,7 @@ namespace QuateRio.Mobile.Supports.Business
       catch (Exception ex)
       {
         // Any database failure is rethrown as MobileException, so callers see one exception type.
-        throw new MobileException("Unable to retrieve list of " + "SupportsEvents", ex);
+        throw new MobileException("Unable to retrieve list of SupportsEvents", ex);
       }
       return list;
     }
