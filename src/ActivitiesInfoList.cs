@@ -40,9 +40,7 @@ namespace QuateRio.Mobile.Supports.Business
             searchValue = searchValue.ToLower();
             foreach (ActivitiesInfo item in list)
             {
-                string comparison = item.Activity; 
-                comparison = comparison.ToLower();
-                if (comparison.CompareTo(searchValue) == 0) return item;
+                if (item.Activity.ToLower().CompareTo(searchValue) == 0) return item;
             }
             return null;
         }

@@ -90,10 +90,9 @@ namespace QuateRio.Mobile.Supports.Business
 			get { return captured; }
 			set
 			{
-				int? tempValue = this.captured;
 				// Both the values and HasValue are compared, so that null versus 0 counts as a
 				// change.
-				if (tempValue.GetValueOrDefault() != value.GetValueOrDefault() || (tempValue.HasValue != value.HasValue))
+				if (captured.GetValueOrDefault() != value.GetValueOrDefault() || (captured.HasValue != value.HasValue))
 				{
 					captured = value;
 					PropertyHasChanged("Captured");
@@ -295,7 +294,6 @@ namespace QuateRio.Mobile.Supports.Business
 			+ "[_Notes] = " + DatabaseUtilities.FormatStringValue(notes) + ", "
 			+ "[captured] = " + DatabaseUtilities.FormatIntegerValue(captured) + ", "
 			+ "[updated] = 1 WHERE _cgAttachmentsOid = " + oid.ToString();
-			string sqlFormattedText = sqlCommand;
 			SqlCeConnection conn = null;
 			SqlCeCommand cmd =null;
 						
@@ -303,7 +301,7 @@ namespace QuateRio.Mobile.Supports.Business
 			{
 				BeforeUpdate();
 				conn = DbaseConnManager.GetConnection();
-				cmd = new SqlCeCommand(sqlFormattedText, conn);
+				cmd = new SqlCeCommand(sqlCommand, conn);
 				cmd.ExecuteNonQuery();
 				AfterUpdate();
 				
@@ -327,8 +325,7 @@ namespace QuateRio.Mobile.Supports.Business
 				obj.BeforeDelete();
 				conn = DbaseConnManager.GetConnection();
 				string sqlCommand = "DELETE FROM _cgSupports_cgAttachments WHERE _cgAttachmentsOid = " + oid.ToString();
-				string sqlFormattedText = string.Format(sqlCommand, new object[0]);
-				cmd = new SqlCeCommand(sqlFormattedText, conn);
+				cmd = new SqlCeCommand(sqlCommand, conn);
 				cmd.ExecuteNonQuery();
 				obj.AfterDelete();
 			}

@@ -75,7 +75,7 @@ namespace QuateRio.Mobile.Supports.Business
                 // twice raises no change.
                 if (index != value)
                 {
-                    index = (double?)value;
+                    index = value;
                     PropertyHasChanged("Index");
                 }
             }
@@ -463,8 +463,7 @@ finally
             SupportsInspectionsSurveyCategories supportsInspectionsSurveyCategories = (SupportsInspectionsSurveyCategories)target;
             if (e.PropertyName == "Index")
             {
-                double? check = supportsInspectionsSurveyCategories.Index;
-                if (check.HasValue)
+                if (supportsInspectionsSurveyCategories.Index.HasValue)
                     supportsInspectionsSurveyCategories.Rating = string.Empty;
 
             }
