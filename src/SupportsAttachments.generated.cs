@@ -90,9 +90,8 @@ namespace QuateRio.Mobile.Supports.Business
 			get { return captured; }
 			set
 			{
-				// Both the values and HasValue are compared, so that null versus 0 counts as a
-				// change.
-				if (captured.GetValueOrDefault() != value.GetValueOrDefault() || (captured.HasValue != value.HasValue))
+				// The nullable comparison counts null versus 0 as a change.
+				if (captured != value)
 				{
 					captured = value;
 					PropertyHasChanged("Captured");
