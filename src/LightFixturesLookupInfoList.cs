@@ -38,11 +38,9 @@ namespace QuateRio.Mobile.Supports.Business
             // Null and empty both pass, unlike the Length checks in the simple lookups.
             if (string.IsNullOrEmpty(value)) return true;
 
-            // The same search as GetOidFromID: both tables, skipping one that is absent.
-            string actualTableName = string.Empty;
+            // The same search as GetOidFromID.
             int tableOid = 0;
-            if (DatabaseUtilities.GetTableNameAndOidFromId("_cgLightFixtures",
-                "_cgLightFixturesLookup", "_ID", value, "_cgLightFixturesOid", ref actualTableName, ref tableOid)) return true;
+            if (FindOid(value, ref tableOid)) return true;
 
             e.Description = e.PropertyName + " does not exist.";
             return false;
@@ -54,13 +52,21 @@ namespace QuateRio.Mobile.Supports.Business
         /// </summary>
         public static int GetOidFromID(string id)
         {
-            string actualTableName = string.Empty;
             int tableOid = 0;
-            if (DatabaseUtilities.GetTableNameAndOidFromId("_cgLightFixtures",
-                "_cgLightFixturesLookup", "_ID", id, "_cgLightFixturesOid", ref actualTableName, ref tableOid))
+            if (FindOid(id, ref tableOid))
                 return tableOid;
 
             throw new MobileException("Invalid ID");
+        }
+
+        /// <summary>
+        /// Looks the ID up in both fixture tables, skipping one that is absent.
+        /// </summary>
+        private static bool FindOid(string id, ref int tableOid)
+        {
+            string actualTableName = string.Empty;
+            return DatabaseUtilities.GetTableNameAndOidFromId("_cgLightFixtures",
+                "_cgLightFixturesLookup", "_ID", id, "_cgLightFixturesOid", ref actualTableName, ref tableOid);
         }
 
         /// <summary>
